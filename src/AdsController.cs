@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 
-using GoodOldSockets;
 
 /// <summary>
 /// Persistent ad manager for the free version. It rotates banner and interstitial units across
@@ -68,7 +67,7 @@ public class AdsController : MonoBehaviour
     IEnumerator GetIP()
     {
         // The random tick makes each request URL distinct.
-        string PostInfoUrl = "http://203.0.113.10/Orcwar/getIP.php?&tick=" + UnityEngine.Random.Range(0, 100000);
+        string PostInfoUrl = "http://" + GestionInternet.adresseServeur + "/Orcwar/getIP.php?&tick=" + UnityEngine.Random.Range(0, 100000);
 
         // Create a form object for sending device info to the server
         WWWForm form = new WWWForm();

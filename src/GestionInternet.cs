@@ -24,6 +24,7 @@ public class GestionInternet : MonoBehaviour
 	private static int typePerso;
 	private static bool recupBois = false;
 	public static int numeroPort = 9500;
+	public static string adresseServeur = "203.0.113.10";
 	private static int finGuerre = 0;
 	private static bool recupOr = false;
 	private static Vector3 positionConstruction;
@@ -307,7 +308,7 @@ public class GestionInternet : MonoBehaviour
 	{
 		if (listRessourcesToSend.Count > 0) {
 			SocketClientUDP socket = new SocketClientUDP ();
-			socket.Connect ("203.0.113.10", numeroPort + 4, 5000);		
+			socket.Connect (adresseServeur, numeroPort + 4, 5000);		
 			socket.SendUDP (StoredData.uid + "#" + StoredData.uidServer + "#" + listRessourcesToSend [0]);		
 			socket.ReceiveUDP ();
 			
@@ -400,7 +401,7 @@ public class GestionInternet : MonoBehaviour
 		bool OK = false;
 		type = -type;
 		SocketClientUDP socket = new SocketClientUDP ();
-		socket.Connect ("203.0.113.10", numeroPort + 2, 5000);		
+		socket.Connect (adresseServeur, numeroPort + 2, 5000);		
 		socket.SendUDP (StoredData.uid + "#" + StoredData.uidServer + "#" + type + "#" + numeroBat);
 		
 		socket.ReceiveUDP ();
@@ -467,7 +468,7 @@ public class GestionInternet : MonoBehaviour
 		if (finGuerre != 0) {
 			UnityEngine.Debug.Log("Thread TEnvoyerResultat finGuerre="+finGuerre);
 			SocketClientUDP socket = new SocketClientUDP ();
-			socket.Connect ("203.0.113.10", numeroPort + 9, 10000);		
+			socket.Connect (adresseServeur, numeroPort + 9, 10000);		
 			socket.SendUDP (StoredData.uidServer + "#" + villageAdverseID + "#" + numeroGuerre + "#" + finGuerre);	
 			finGuerre = 0;	
 			socket.ReceiveUDP ();
@@ -487,7 +488,7 @@ public class GestionInternet : MonoBehaviour
 		if (listUniteToKillEnemy.Count > 0) {
 			UnityEngine.Debug.Log("Thread listUniteToKillEnemy listUniteToKillEnemy="+listUniteToKillEnemy[0]);
 			SocketClientUDP socket = new SocketClientUDP ();
-			socket.Connect ("203.0.113.10", numeroPort + 7, 5000);	
+			socket.Connect (adresseServeur, numeroPort + 7, 5000);	
 			UnityEngine.Debug.Log(StoredData.uidServer + "#" + villageAdverseID + "#" + listUniteToKillEnemy [0]);
 			socket.SendUDP (StoredData.uidServer + "#" + villageAdverseID + "#" + listUniteToKillEnemy [0]);	
 			socket.ReceiveUDP ();
@@ -513,7 +514,7 @@ public class GestionInternet : MonoBehaviour
 		if (listUniteToKill.Count > 0) {
 			UnityEngine.Debug.Log("Thread TKillUnite uniteToKill="+listUniteToKill[0]);
 			SocketClientUDP socket = new SocketClientUDP ();
-			socket.Connect ("203.0.113.10", numeroPort + 7, 5000);	
+			socket.Connect (adresseServeur, numeroPort + 7, 5000);	
 			socket.SendUDP (villageAdverseID + "#" + StoredData.uidServer + "#" + listUniteToKill [0]);	
 			socket.ReceiveUDP ();
 			
@@ -535,7 +536,7 @@ public class GestionInternet : MonoBehaviour
 	{
 
 		SocketClientUDP socket = new SocketClientUDP ();
-		socket.Connect ("203.0.113.10", numeroPort + 5, 5000);		
+		socket.Connect (adresseServeur, numeroPort + 5, 5000);		
 		socket.SendUDP (StoredData.uid+"#"+StoredData.uidServer+"#"+positionPerso);		
 		positionPerso = string.Empty;
 		socket.ReceiveUDP ();
@@ -551,7 +552,7 @@ public class GestionInternet : MonoBehaviour
 		StoredData.saveVillage ();
 		
 		SocketClientUDP socket = new SocketClientUDP ();
-		socket.Connect ("203.0.113.10", numeroPort + 3, 5000);		
+		socket.Connect (adresseServeur, numeroPort + 3, 5000);		
 		socket.SendUDP (StoredData.uid + "#" + StoredData.uidServer + "#" + type + "#" + StoredData.numeroPerso);		
 		socket.ReceiveUDP ();
 		
@@ -575,7 +576,7 @@ public class GestionInternet : MonoBehaviour
 		string z = string.Empty + Mathf.Round (positionConstruction.z * 10000f);
 
 		SocketClientUDP socket = new SocketClientUDP ();
-		socket.Connect ("203.0.113.10", numeroPort + 2, 5000);		
+		socket.Connect (adresseServeur, numeroPort + 2, 5000);		
 		socket.SendUDP (StoredData.uid + "#" + StoredData.uidServer + "#" + type + "#" + x + "#" + y + "#" + z + "#" + StoredData.numeroBatiment);
 		StoredData.numeroBatiment++;
 		StoredData.saveVillage ();
@@ -673,7 +674,7 @@ public class GestionInternet : MonoBehaviour
 	{
 
 		SocketClientUDP socket = new SocketClientUDP ();
-		socket.Connect ("203.0.113.10", numeroPort + 1, 10000);		
+		socket.Connect (adresseServeur, numeroPort + 1, 10000);		
 		socket.SendUDP (StoredData.uid + "#" + StoredData.uidServer + "#" + StoredData.villageName + "#" + StoredData.version);		
 		socket.ReceiveUDP ();
 		
@@ -706,7 +707,7 @@ public class GestionInternet : MonoBehaviour
 	{
 		UnityEngine.Debug.Log("TRecupVillageEnemy");
 		SocketClientUDP socket = new SocketClientUDP ();
-		socket.Connect ("203.0.113.10", numeroPort + 6, 10000);		
+		socket.Connect (adresseServeur, numeroPort + 6, 10000);		
 		socket.SendUDP (StoredData.uid + "#" + StoredData.uidServer);		
 		socket.ReceiveUDP ();
 		

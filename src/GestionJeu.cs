@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using GoodOldSockets;
 using System.Threading;
 using UnityEngine.UI;
 
@@ -1867,6 +1866,10 @@ public class GestionJeu : MonoBehaviour {
 					}
 					fin = 99;
 					menuWIN.SetActive(true);
+					if (niveau >= 1 && niveau <= 15 && StoredData.maxLevel < niveau + 1) {
+						StoredData.maxLevel = niveau + 1;
+						StoredData.save();
+					}
 					if(isVillageEnemy) {
 						GestionInternet.FinPartie(1);
 					}
@@ -1995,7 +1998,7 @@ public class GestionJeu : MonoBehaviour {
 	
 	IEnumerator envoiLog ()
 	{
-		string PostInfoUrl = "http://203.0.113.10/Orcwar/error.php?&tick=" + UnityEngine.Random.Range (0, 100000);
+		string PostInfoUrl = "http://" + GestionInternet.adresseServeur + "/Orcwar/error.php?&tick=" + UnityEngine.Random.Range (0, 100000);
 		UnityEngine.Debug.Log("envoiLog");
 		WWWForm form = new WWWForm ();
 		form.AddField ("uid", StoredData.uid);

@@ -46,7 +46,7 @@ public class InitVillage: MonoBehaviour {
 		SocketClientUDP packet_cs_UDP_CreerVillage = new SocketClientUDP ();
 		
 		packet_cs_UDP_CreerVillage.Connect (
-			"203.0.113.10", 
+			GestionInternet.adresseServeur, 
 			GestionInternet.numeroPort,
 			5000);
 		

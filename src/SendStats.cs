@@ -15,7 +15,7 @@ public class SendStats : MonoBehaviour
     {
         // The random tick makes each request URL differ, so caches along the way are less likely
         // to serve a stored reply.
-        string PostInfoUrl = "http://203.0.113.10/Orcwar/playOrcWar.php?&tick=" + Random.Range(0, 100000);
+        string PostInfoUrl = "http://" + GestionInternet.adresseServeur + "/Orcwar/playOrcWar.php?&tick=" + Random.Range(0, 100000);
 
         WWWForm form = new WWWForm();
         form.AddField("uid", StoredData.uid);

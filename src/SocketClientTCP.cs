@@ -26,7 +26,8 @@ public class SocketClientTCP : MonoBehaviour
     private static ManualResetEvent _clientDone = new ManualResetEvent(false);
 
     /// <summary>
-    /// hostName and portNumber are not used; the address and port are fixed below.
+    /// hostName and portNumber are not used; the address is GestionInternet.adresseServeur and the
+    /// port is fixed below.
     /// </summary>
     public String Connect(string hostName, int portNumber)
     {
@@ -37,7 +38,7 @@ public class SocketClientTCP : MonoBehaviour
         {
             // Create new socket
             _socket = new LostPolygon.System.Net.Sockets.Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            IPAddress ipAddress = IPAddress.Parse("203.0.113.10");
+            IPAddress ipAddress = IPAddress.Parse(GestionInternet.adresseServeur);
             IPEndPoint ipEndPoint = new IPEndPoint(ipAddress, 9400);
 
 

@@ -1,0 +1,6 @@
+public class Entrainement {
+	public int typePerso;
+	public int tempsEntraintement;
+	public int tempsEntraintementMax;
+	public int numeroPerso;
+}
