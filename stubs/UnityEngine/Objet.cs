@@ -100,6 +100,7 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() where T : class { return GetComponent(typeof(T)) as T; }
+		public T[] GetComponents<T>() where T : class { return composants.FindAll(c => c is T && !c.detruit).ConvertAll(c => c as T).ToArray(); }
 
 		public T GetComponentInParent<T>() where T : class
 		{
