@@ -339,7 +339,7 @@ public static class Scenes
 		quartier.GetComponent<Collider>().radius = 8;
 		quartier.GetComponent<ControlBatimentHandler>().typeObjet = -1;
 		quartier.GetComponent<ControlBatimentHandler>().equipe = raid ? 2 : 1;
-		quartier.GetComponent<ControlBatimentHandler>().vie = 2000;
+		quartier.GetComponent<ControlBatimentHandler>().vie = 1000;
 		quartier.GetComponent<ControlBatimentHandler>().population = 5;
 		GameObject preview = Objet("Buildable", qg, typeof(Buildabled), typeof(Renderer), typeof(Collider));
 		preview.layer = 2;

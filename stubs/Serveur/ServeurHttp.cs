@@ -48,7 +48,7 @@ namespace Serveur
 				catch (Exception e)
 				{
 					if (!arret)
-						Console.WriteLine("HTTP erreur : " + e.Message);
+						ServeurJeu.Journal("HTTP erreur : " + e.Message);
 				}
 			}
 		}
@@ -82,7 +82,7 @@ namespace Serveur
 			string type = Regex.Match(entetes, @"(?im)^Content-Type:[ \t]*([^\r\n]*)").Groups[1].Value;
 			List<string> champs = type.Contains("multipart/form-data", StringComparison.OrdinalIgnoreCase)
 				? ChampsMultipart(corps, type) : ChampsFormulaire(corps);
-			Console.WriteLine("HTTP " + requete[0] + " " + (requete.Length > 1 ? requete[1] : "")
+			ServeurJeu.Journal("HTTP " + requete[0] + " " + (requete.Length > 1 ? requete[1] : "")
 				+ (champs.Count > 0 ? " : " + string.Join(", ", champs) : ""));
 
 			string ip = ((IPEndPoint)client.Client.RemoteEndPoint).Address.ToString();

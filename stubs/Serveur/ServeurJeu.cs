@@ -97,11 +97,15 @@ namespace Serveur
 			}
 		}
 
+		// Where each request is printed.
+		public static System.IO.TextWriter journal = Console.Out;
+
 		internal static void Journal(string ligne)
 		{
 			if (ligne.Length > 200)
 				ligne = ligne.Substring(0, 200) + "...";
-			Console.WriteLine(ligne);
+			lock (journal)
+				journal.WriteLine(ligne);
 		}
 	}
 }

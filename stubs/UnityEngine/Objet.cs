@@ -175,7 +175,19 @@ namespace UnityEngine
 
 	public class Transform : Component
 	{
-		public Transform parent;
+		Transform parentT;
+		internal readonly List<Transform> enfants = new List<Transform>();
+
+		public Transform parent
+		{
+			get { return parentT; }
+			set
+			{
+				if (parentT != null) parentT.enfants.Remove(this);
+				parentT = value;
+				if (value != null) value.enfants.Add(this);
+			}
+		}
 		public Vector3 localPosition;
 		public Quaternion rotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
