@@ -275,6 +275,7 @@ public class Loading : MonoBehaviour {
 		{
 			
 			niveau = 100;
+			GestionJeu.niveau = niveau;
 			StartCoroutine(playSoundThenLoad());
 		
 		}

@@ -212,8 +212,10 @@ public class TestsPartie
 			p.Commandes("attendre 30");
 			Assert.Equal(Mode.Block, p.Trouver<ControlObjHandler>("AOrcMage(Clone)").mode);
 			GameObject ennemi = (GameObject)Object.Instantiate(Resources.Load("PrefabsPersoEnemy/BOrcWarrior1"), GameObject.Find("Tower").transform.position + new Vector3(10, 0, 0), Quaternion.identity);
+			Vector3 poste = ennemi.transform.position;
 			p.Commandes("attendre 3");
 			Assert.True(ennemi.GetComponent<ControlObjHandler>().vie < 100);
+			Assert.Equal(poste, ennemi.transform.position);
 			Assert.False(GestionJeu.cleanArea);
 			p.Commandes("clic GestionJeu.construireTower;attendre 1;souris 300 300;attendre 1");
 			Assert.True(GestionJeu.cleanArea);

@@ -51,7 +51,7 @@ public class TestsVillage
 			Jouer(defenseur, "attendre 2;clic Loading.loadVillage;attendre 2;clic GestionJeu.ajouterEntraintementWarrior;attendre 2", port);
 			var ecrans = Ecrans(Jouer(attaquant, "attendre 2;clic Loading.loadVillage;attendre 2;ecran;clic GestionJeu.ajouterEntraintementWarrior;"
 				+ "clic GestionJeu.ajouterEntraintementWarrior;attendre 3;ecran;clic GestionJeu.attackVillage;attendre 3;ecran;attendre 150;ecran;"
-				+ "clic Loading.loadMenu;attendre 3;ecran", port));
+				+ "clic Loading.loadMenu;attendre 3;ecran;touche Escape;attendre 1;ecran", port));
 			Assert.Equal(1, Nombre(ecrans[0], "ButtonAttack (bloque)"));
 			Assert.Equal(1, Nombre(ecrans[1], "ButtonAttack"));
 			Assert.StartsWith("VillageEnemy", ecrans[2]);
@@ -62,6 +62,7 @@ public class TestsVillage
 			Assert.Contains("Titre: VICTORY", ecrans[3]);
 			Assert.Contains("UnitesAdversaire: 0", ecrans[3]);
 			Assert.Contains("Trophees: trophy:1", ecrans[4]);
+			Assert.StartsWith("Menu", ecrans[5]);
 			Assert.Contains("UDP +7 <- ", journal.ToString());
 			Assert.Contains("UDP +9 <- ", journal.ToString());
 			string ecran = Ecrans(Jouer(defenseur, "attendre 2;clic Loading.loadVillage;attendre 3;ecran", port))[0];
