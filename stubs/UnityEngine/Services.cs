@@ -76,7 +76,6 @@ namespace UnityEngine
 		public static float time;
 		public static float timeScale = 1;
 		public static float timeSinceLevelLoad;
-		public static int frameCount;
 	}
 
 	public static class Input
