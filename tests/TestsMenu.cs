@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using Serveur;
 using Xunit;
 using static Outils;
@@ -72,7 +71,7 @@ public class TestsMenu
 	{
 		string sortie = Jouer(Dossier(), "attendre 12");
 		Assert.Contains("BANNER_UNIT_13", sortie);
-		Assert.Single(sortie.Split('\n').Where(l => l.Contains("BANNER_UNIT_01")));
+		Assert.Single(sortie.Split('\n'), l => l.Contains("BANNER_UNIT_01"));
 		Assert.Contains("Inter eventCallback Error", sortie);
 	}
 

@@ -213,7 +213,8 @@ public class TestsPartie
 			Assert.Equal(Mode.Block, p.Trouver<ControlObjHandler>("AOrcMage(Clone)").mode);
 			GameObject ennemi = (GameObject)Object.Instantiate(Resources.Load("PrefabsPersoEnemy/BOrcWarrior1"), GameObject.Find("Tower").transform.position + new Vector3(10, 0, 0), Quaternion.identity);
 			Vector3 poste = ennemi.transform.position;
-			p.Commandes("attendre 3");
+			// The search accepts a closer target 80% of the time: the tower may miss its turn.
+			for (int s = 0; s < 10 && ennemi.GetComponent<ControlObjHandler>().vie == 100; s++) p.Commandes("attendre 1");
 			Assert.True(ennemi.GetComponent<ControlObjHandler>().vie < 100);
 			Assert.Equal(poste, ennemi.transform.position);
 			Assert.False(GestionJeu.cleanArea);
