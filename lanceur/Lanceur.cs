@@ -66,7 +66,14 @@ public static class Lanceur
 				if (c.GetType().Name != parties[0]) continue;
 				MethodInfo m = c.GetType().GetMethod(parties[1], BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);
 				if (m == null) break;
-				m.Invoke(c, null);
+				try
+				{
+					m.Invoke(c, null);
+				}
+				catch (TargetInvocationException e)
+				{
+					Debug.LogError(c.GetType().Name + "." + parties[1] + ": " + e.InnerException);
+				}
 				return;
 			}
 		}

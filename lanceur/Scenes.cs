@@ -275,7 +275,17 @@ public static class Scenes
 		Texte("txtGrp3", hud, string.Empty);
 		Texte("TextToDisplay", hud, string.Empty);
 		Texte("TextFinPartie", hud, string.Empty);
-		foreach (string doigt in new[] { "DoigtMenuOrc", "DoigtMenuBatiment", "DoigtPeon", "DoigtHute", "FingerClose" }) Ui(doigt, hud, typeof(Image));
+		// Les doigts du tutoriel, cachés jusqu'à ce qu'une étape les montre : au niveau 1, et dans
+		// un raid, où GestionInternet relit l'étape sauvegardée après que GestionJeu l'a mise à 100.
+		if (niveau == 1 || raid)
+		{
+			g.doigtMenuOrc = Ui("DoigtMenuOrc", hud, typeof(Image));
+			g.doigtMenuBatiment = Ui("DoigtMenuBatiment", hud, typeof(Image));
+			g.doigtPeon = Ui("DoigtPeon", hud, typeof(Image));
+			g.doigtHute = Ui("DoigtHute", hud, typeof(Image));
+			g.fingerCloseMenuOrc = Ui("FingerClose", hud, typeof(Image));
+			foreach (GameObject doigt in new[] { g.doigtMenuOrc, g.doigtMenuBatiment, g.doigtPeon, g.doigtHute, g.fingerCloseMenuOrc }) doigt.SetActive(false);
+		}
 		Ui("Indice", hud, typeof(Image), typeof(ChangeColor));
 		Bouton("ButtonOrc", hud, true, 0);
 		Bouton("ButtonConstruction", hud, true, 0);

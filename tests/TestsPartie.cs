@@ -114,6 +114,7 @@ public class TestsPartie
 		var ecrans = Ecrans(Jouer(Dossier(), "attendre 1;clic Loading.loadLevel1;attendre 1;ecran;attendre 0.2;ecran", 1, langue));
 		Assert.Contains("TextToDisplay: " + consigne, ecrans[0]);
 		Assert.NotEqual(Nombre(ecrans[0], "DoigtMenuOrc"), Nombre(ecrans[1], "DoigtMenuOrc"));
+		Assert.DoesNotMatch("DoigtPeon|DoigtHute|DoigtMenuBatiment|FingerClose", ecrans[0] + ecrans[1]);
 	}
 
 	[Fact]

@@ -17,10 +17,12 @@ public class TestsVillage
 		{
 			Jouer(d, "attendre 2", port);
 			Assert.Matches("uidVillage\t[01]+\n", Prefs(d));
-			string sortie = Jouer(d, "attendre 1;clic Loading.loadVillage;attendre 2;ecran;clic GestionJeu.construireHute;attendre 1;souris 300 300;attendre 1;"
+			string sortie = Jouer(d, "attendre 1;clic Loading.loadVillage;attendre 2;clic GestionJeu.deleteBatiment;ecran;clic GestionJeu.construireHute;attendre 1;souris 300 300;attendre 1;"
 				+ "clic GestionJeu.ConfirmBuild;attendre 1;clic GestionJeu.ajouterEntraintementPeon;attendre 12;ecran;toucher Hute(Clone);attendre 0.5;"
 				+ "clic GestionJeu.deleteBatiment;attendre 11;ecran;touche Escape;attendre 1", port);
 			var ecrans = Ecrans(sortie);
+			Assert.Contains("Erreur: GestionJeu.deleteBatiment: System.NullReferenceException", sortie);
+			Assert.DoesNotContain("Doigt", ecrans[0]);
 			Assert.Contains("Or: 450", ecrans[0]);
 			Assert.Contains("Bois: 50", ecrans[0]);
 			Assert.Equal(1, Nombre(ecrans[0], "VillageName"));
