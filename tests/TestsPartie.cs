@@ -166,6 +166,8 @@ public class TestsPartie
 			{
 				p.Commandes("attendre 0.1");
 				rep = GestionJeu.rechercheProximite(new Vector3(100, 0, 240), 1, 9999);
+				// The search thread runs on real time, not on frames: it is given time to answer.
+				System.Threading.Thread.Sleep(200);
 			}
 			Assert.Contains(GestionJeu.Equipe2New, e => e.ID == rep.numeroAdversaire && e.position == rep.position);
 			Assert.DoesNotContain(GestionJeu.Equipe1New, e => e.ID == rep.numeroAdversaire);
