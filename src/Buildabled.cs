@@ -101,6 +101,7 @@ public class Buildabled : MonoBehaviour {
                 transform.position = hit.point;
             }
             mat.color = new Color(1f, 0f, 0f, 0.5f);
+            oldBuildable = false;
             wait -= Time.deltaTime;
         }
 

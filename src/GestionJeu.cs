@@ -198,6 +198,8 @@ public class GestionJeu : MonoBehaviour {
 	bool logSent = false;
 	
 	public static void addToTeam(int numEquipe,int ID,Vector3 position) {
+		// The search thread reads the teams while it holds listDemande's lock.
+		lock (listDemande)
 		if(numEquipe==1) {
 			Equipe tmp = new Equipe();
 			tmp.ID = ID;
@@ -244,6 +246,7 @@ public class GestionJeu : MonoBehaviour {
 	public static void deleteFromTeam(int numEquipe,int ID, Vector3 position)
 	{
 		int i=0;
+		lock (listDemande)
 		if (numEquipe == 1)
 		{
 			i=0;
@@ -1121,6 +1124,7 @@ public class GestionJeu : MonoBehaviour {
 		}
 
 	    instruction = textCanvas.GetComponent<Text> ();
+        InitTutorial ();
         if (StoredData.tutorial == 0)
         {
             instruction.text = tuto0;
@@ -1144,8 +1148,6 @@ public class GestionJeu : MonoBehaviour {
 				BoutonConstructionTutorial.SetActive(false);
 			}
         }
-
-        InitTutorial ();
 
 		finPartie = textFin.GetComponent<Text> ();
 		textFin.SetActive (false);
@@ -1202,10 +1204,6 @@ public class GestionJeu : MonoBehaviour {
 		posXPerso = 65;
 		posZPerso = 61;
 		
-		ressourceOR = 999999999;
-		ressourceBOIS = 999999999;
-		ressourceFER = 999999999;
-		ressourcePIERRE = 999999999;
 		if(StoredData.debug) {
 			ressourceOR=999999999;
 			ressourceBOIS=999999999;
@@ -1426,8 +1424,11 @@ public class GestionJeu : MonoBehaviour {
 				if (init)
 				{
 					init = false;
-					listDemande.Clear();
-					listReponse.Clear();
+					lock (listReponse) lock (listDemande)
+					{
+						listDemande.Clear();
+						listReponse.Clear();
+					}
 				}
 
 				nbBoucleThread++;
@@ -2128,12 +2129,15 @@ public class GestionJeu : MonoBehaviour {
         nbTower = 0;
         nbTowerMaxi=6;
        
+		lock (listReponse) lock (listDemande)
+		{
 		Equipe1New.Clear ();
 		Equipe2New.Clear ();
 		
         listDemande.Clear ();
         
         listReponse.Clear ();
+		}
         listGameObjetADesactiver.Clear ();
 		listGameObjetASupprimer.Clear ();
 		

@@ -102,7 +102,8 @@ public class positionImage : MonoBehaviour
                 break;
 
             case 1001: image.sprite = oneStar; break;
-            case 1002: image.sprite = oneStar; break;
+            case 1002: image.sprite = twoStar; break;
+            case 1003: image.sprite = threeStar; break;
 
         }
     }

@@ -518,9 +518,10 @@ public class positionText : MonoBehaviour {
 			
 		case 1000:
 			// compteur maison
-			if(value!=GestionJeu.nbHute)
+			if(value!=GestionJeu.nbHute || value2!=GestionJeu.nbHuteMaxi)
 			{
 				value=GestionJeu.nbHute;
+				value2=GestionJeu.nbHuteMaxi;
 				instruction.text=GestionJeu.nbHute+"/"+GestionJeu.nbHuteMaxi;
 			}
 			break;
@@ -536,9 +537,10 @@ public class positionText : MonoBehaviour {
 			
 		case 1002:
 			// compteur tour
-			if(value!=GestionJeu.nbTower)
+			if(value!=GestionJeu.nbTower || value2!=GestionJeu.nbTowerMaxi)
 			{
 				value=GestionJeu.nbTower;
+				value2=GestionJeu.nbTowerMaxi;
 				instruction.text=GestionJeu.nbTower+"/"+GestionJeu.nbTowerMaxi;
 			}
 			break;

@@ -14,7 +14,7 @@ public class TestsPartie
 		string sortie = Jouer(Dossier(), "attendre 1;clic Loading.loadLevel1;attendre 1;clic GestionJeu.inverserMenuOrc;"
 			+ "clic GestionJeu.ajouterEntraintementPeon;clic GestionJeu.ajouterEntraintementWarrior;attendre 1;ecran;attendre 11;ecran");
 		var ecrans = Ecrans(sortie);
-		Assert.Contains("Or: 999999724", ecrans[0]);
+		Assert.Contains("Or: 175", ecrans[0]);
 		Assert.Contains("NbPeon: 1", ecrans[0]);
 		Assert.Contains("NbWarrior: 1", ecrans[0]);
 		Assert.Contains(" sec", ecrans[0].Split('\n').First(l => l.StartsWith("TempsPeon")));
@@ -121,7 +121,7 @@ public class TestsPartie
 	public void TutorielSauvegardeALEtape13()
 	{
 		string d = Dossier("uid 5;tutorial 9;sound 1;music 1");
-		Jouer(d, "attendre 1;clic Loading.loadLevel1;attendre 1;clic GestionJeu.construireHute;attendre 1;souris 300 300;attendre 1;clic GestionJeu.ConfirmBuild;"
+		Jouer(d, "attendre 1;clic Loading.clicDebug1;clic Loading.clicDebug2;clic Loading.loadLevel1;attendre 1;clic GestionJeu.construireHute;attendre 1;souris 300 300;attendre 1;clic GestionJeu.ConfirmBuild;"
 			+ "clic GestionJeu.construireSawMill;attendre 1;souris 250 330;attendre 1;clic GestionJeu.ConfirmBuild;clic GestionJeu.construireForge;attendre 1");
 		Assert.Contains("tutorial\t13", Prefs(d));
 	}
@@ -193,7 +193,7 @@ public class TestsPartie
 	{
 		string sortie = Jouer(Dossier(), "attendre 1;clic Loading.loadLevel1;attendre 1;clic GestionJeu.ajouterEntraintementPeon;clic GestionJeu.ajouterEntraintementPeon;attendre 20;ecran;attendre 35;ecran");
 		var ecrans = Ecrans(sortie);
-		Assert.Matches("Bois: 10000000(49|99)", ecrans[0]);
+		Assert.Matches("Bois: 1[05]0\n", ecrans[0]);
 		Assert.Equal(5, Nombre(ecrans[0], "Arbre"));
 		Assert.True(Nombre(ecrans[1], "Arbre") < 5);
 	}
@@ -207,11 +207,13 @@ public class TestsPartie
 			int pieces = Nombre(p.Ecran(), "Piece(Clone)");
 			p.Commandes("attendre 1");
 			Assert.True(Nombre(p.Ecran(), "Piece(Clone)") > pieces);
-			p.Commandes("clic Loading.loadLevel2;attendre 1;clic GestionJeu.ajouterEntraintementMage;attendre 0.5");
+			p.Commandes("clic Loading.loadLevel2;attendre 1");
+			GestionJeu.ressourceOR = 2500;
+			p.Commandes("clic GestionJeu.ajouterEntraintementMage;attendre 0.5");
 			Color avant = p.Trouver<UnityEngine.UI.Image>("Indice").color;
 			p.Commandes("attendre 0.1");
 			Assert.NotEqual(avant.g, p.Trouver<UnityEngine.UI.Image>("Indice").color.g);
-			Assert.Contains("Or: 999997599", p.Ecran());
+			Assert.Contains("Or: 100", p.Ecran());
 			p.Commandes("attendre 30");
 			Assert.Equal(Mode.Block, p.Trouver<ControlObjHandler>("AOrcMage(Clone)").mode);
 			GameObject ennemi = (GameObject)Object.Instantiate(Resources.Load("PrefabsPersoEnemy/BOrcWarrior1"), GameObject.Find("Tower").transform.position + new Vector3(10, 0, 0), Quaternion.identity);
@@ -221,8 +223,15 @@ public class TestsPartie
 			Assert.True(ennemi.GetComponent<ControlObjHandler>().vie < 100);
 			Assert.Equal(poste, ennemi.transform.position);
 			Assert.False(GestionJeu.cleanArea);
+			GestionJeu.ressourceOR = 250;
+			GestionJeu.ressourceBOIS = 60;
 			p.Commandes("clic GestionJeu.construireTower;attendre 1;souris 300 300;attendre 1");
 			Assert.True(GestionJeu.cleanArea);
+			// Placed, then a new order: the preview turns green again once it is on clear ground.
+			GestionJeu.ressourceOR = 250;
+			GestionJeu.ressourceBOIS = 60;
+			p.Commandes("clic GestionJeu.ConfirmBuild;clic GestionJeu.construireTower;attendre 1;souris 250 330;attendre 1");
+			Assert.Equal(1f, p.Trouver<Renderer>("Buildable").material.color.g);
 		}
 	}
 }
