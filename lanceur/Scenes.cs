@@ -99,7 +99,7 @@ public static class Scenes
 		for (int i = 0; i < 9; i++)
 		{
 			Unite("PrefabsPerso/A" + perso[i], (TypePerso)i, 1, vie[i], degats[i], vitesse[i], portee[i]);
-			if (i < 8) Unite("PrefabsPersoEnemy/B" + perso[i], (TypePerso)i, 2, vie[i], degats[i], vitesse[i], portee[i]);
+			Unite("PrefabsPersoEnemy/B" + perso[i], (TypePerso)i, 2, vie[i], degats[i], vitesse[i], portee[i]);
 		}
 		// The flying unit: its child flies above it.
 		GameObject mage = P("PrefabsPerso/AOrcMage");

@@ -18,8 +18,8 @@ public class GestionInternet : MonoBehaviour
 	private string message = string.Empty;
 	private int villageAdverseID = -1;
 	public static string villageAdverseName = string.Empty;
-	private static int uniteToKill = -1;
-	private static int uniteToKillEnemy = -1;
+	private static List<int> uniteToKill = new List<int> ();
+	private static List<int> uniteToKillEnemy = new List<int> ();
 	private static int typeConstruction = 0;
 	private static int typePerso;
 	private static bool recupBois = false;
@@ -266,22 +266,21 @@ public class GestionInternet : MonoBehaviour
 			StartCoroutine ("gestionPerso", typePerso);
 			typePerso = -1;
 		}
-		// Kills are queued here and sent one at a time by TKillUnite. -1 means none is pending, so
-		// unit number -1 can never be reported.
-		if (uniteToKill > -1) {
+		// Kills are queued here and sent one at a time by TKillUnite.
+		if (uniteToKill.Count > 0) {
 			lock (listUniteToKill) {
-				listUniteToKill.Add (uniteToKill);
+				listUniteToKill.AddRange (uniteToKill);
 			}
-			uniteToKill = -1;
+			uniteToKill.Clear ();
 		}
-		if (uniteToKillEnemy > -1) {
+		if (uniteToKillEnemy.Count > 0) {
 			// The enemy unit count goes down as soon as the kill is queued, before the server has
 			// confirmed it.
-			villageAdverseNbUnite--;
+			villageAdverseNbUnite -= uniteToKillEnemy.Count;
 			lock (listUniteToKillEnemy) {
-				listUniteToKillEnemy.Add (uniteToKillEnemy);
+				listUniteToKillEnemy.AddRange (uniteToKillEnemy);
 			}
-			uniteToKillEnemy = -1;
+			uniteToKillEnemy.Clear ();
 		}
 		
 	}
@@ -343,9 +342,9 @@ public class GestionInternet : MonoBehaviour
 	public static void killUnite (int numero, int numeroEquipe)
 	{
 		if (numeroEquipe == 1) {
-			uniteToKill = numero;
+			uniteToKill.Add (numero);
 		} else {
-			uniteToKillEnemy = numero;
+			uniteToKillEnemy.Add (numero);
 		}
 	}
 	
@@ -554,7 +553,12 @@ public class GestionInternet : MonoBehaviour
 		SocketClientUDP socket = new SocketClientUDP ();
 		socket.Connect (adresseServeur, numeroPort + 3, 5000);		
 		socket.SendUDP (StoredData.uid + "#" + StoredData.uidServer + "#" + type + "#" + StoredData.numeroPerso);		
-		socket.ReceiveUDP ();
+		// The reply is awaited on a thread of its own, so the game goes on meanwhile.
+		Thread reception = new Thread (new ThreadStart (socket.ReceiveUDP));
+		reception.Start ();
+		while (reception.IsAlive) {
+			yield return null;
+		}
 		
 		if (socket.response.Equals ("ConnectionReset") || socket.response.Equals ("OperationTimeout")) {
 		} else if (socket.response.Length == 0) {
@@ -570,6 +574,8 @@ public class GestionInternet : MonoBehaviour
 	{
 		string retour = string.Empty;
 		bool OK = false;
+		// This request's position: another one may be made while the reply is awaited.
+		Vector3 positionConstruction = GestionInternet.positionConstruction;
 
 		string x = string.Empty + Mathf.Round (positionConstruction.x * 10000f);
 		string y = string.Empty + Mathf.Round (positionConstruction.y * 10000f);
@@ -580,7 +586,11 @@ public class GestionInternet : MonoBehaviour
 		socket.SendUDP (StoredData.uid + "#" + StoredData.uidServer + "#" + type + "#" + x + "#" + y + "#" + z + "#" + StoredData.numeroBatiment);
 		StoredData.numeroBatiment++;
 		StoredData.saveVillage ();
-		socket.ReceiveUDP ();
+		Thread reception = new Thread (new ThreadStart (socket.ReceiveUDP));
+		reception.Start ();
+		while (reception.IsAlive) {
+			yield return null;
+		}
 		
 		if (socket.response.Equals ("ConnectionReset") || socket.response.Equals ("OperationTimeout")) {
 			retour = "-1";
@@ -593,8 +603,8 @@ public class GestionInternet : MonoBehaviour
 		}
 		socket.Close ();
 
-		// The counters are raised even when the server call failed, so after a timeout they may
-		// not match what the server has.
+		// The counters are raised only for a building the server took.
+		if (OK)
 		switch (type) {
 		case 1:
 			GestionJeu.nbHute ++;
@@ -1253,6 +1263,16 @@ public class GestionInternet : MonoBehaviour
 						}
 						if (type_perso == 7) { //Orc Mage
 							GameObject prefabPerso = Resources.Load ("PrefabsPersoEnemy/BOrcMage", typeof(GameObject)) as GameObject;
+							GameObject unite = Instantiate (prefabPerso, new Vector3 (x / 10000f, y / 10000f, z / 10000f), prefabPerso.transform.rotation)as GameObject;
+							unite.GetComponent<ControlObjHandler> ().numeroPerso = numeroPerso;
+							if (dejaSorti == 1) {
+								unite.GetComponent<ControlObjHandler> ().sorted = false;
+							} else {
+								unite.GetComponent<ControlObjHandler> ().sorted = true;
+							}
+						}
+						if (type_perso == 8) { //Boss
+							GameObject prefabPerso = Resources.Load ("PrefabsPersoEnemy/BOrcKaz", typeof(GameObject)) as GameObject;
 							GameObject unite = Instantiate (prefabPerso, new Vector3 (x / 10000f, y / 10000f, z / 10000f), prefabPerso.transform.rotation)as GameObject;
 							unite.GetComponent<ControlObjHandler> ().numeroPerso = numeroPerso;
 							if (dejaSorti == 1) {

@@ -31,11 +31,12 @@ public class SocketClientTCP : MonoBehaviour
     /// </summary>
     public String Connect(string hostName, int portNumber)
     {
-        // Stays empty if the wait times out before the Completed handler runs, so callers cannot
-        // tell a timeout from an exception.
+        // Stays empty if the wait times out before the Completed handler runs.
         string result = string.Empty;
         try
         {
+            // A socket from an earlier connect is closed before it is replaced.
+            Close();
             // Create new socket
             _socket = new LostPolygon.System.Net.Sockets.Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             IPAddress ipAddress = IPAddress.Parse(GestionInternet.adresseServeur);
@@ -45,7 +46,7 @@ public class SocketClientTCP : MonoBehaviour
             SocketAsyncEventArgs socketEventArg = new SocketAsyncEventArgs();
             socketEventArg.RemoteEndPoint = ipEndPoint;
             // Inline event handler for the Completed event.
-            socketEventArg.Completed += new EventHandler<SocketAsyncEventArgs>(delegate (object s, SocketAsyncEventArgs e)
+            EventHandler<SocketAsyncEventArgs> fini = new EventHandler<SocketAsyncEventArgs>(delegate (object s, SocketAsyncEventArgs e)
             {
                 try
                 {
@@ -60,16 +61,21 @@ public class SocketClientTCP : MonoBehaviour
                     DebugConsole.Log("66:" + ex.Message);
                 }
             });
+            socketEventArg.Completed += fini;
             // Reset the event. Sets this object's state to non-signaled.
             _clientDone.Reset();
-            // Connect the remote endpoint.
-            _socket.ConnectAsync(socketEventArg);
+            // Connect the remote endpoint. One that completes at once raises no Completed event,
+            // so its handler is run here.
+            if (!_socket.ConnectAsync(socketEventArg)) fini(_socket, socketEventArg);
             // Wait for the event to be signaled or timeout
             _clientDone.WaitOne(TIMEOUT_MILLISECONDS);
         }
         catch (Exception ex)
         {
             DebugConsole.Log("65:" + ex.Message);
+            result = ex.Message;
+            Close();
+            _socket = null;
         }
         // On success this holds "Success"; any other SocketError name means the connect failed.
         return result;
@@ -92,12 +98,13 @@ public class SocketClientTCP : MonoBehaviour
                 socketEventArg.UserToken = null;
 
                 // Inline event handler for the Completed event.
-                socketEventArg.Completed += new EventHandler<SocketAsyncEventArgs>(delegate (object s, SocketAsyncEventArgs e)
+                EventHandler<SocketAsyncEventArgs> fini = new EventHandler<SocketAsyncEventArgs>(delegate (object s, SocketAsyncEventArgs e)
                 {
                     response = e.SocketError.ToString();
                     // Signals the end of connection
                     _clientDone.Set();
                 });
+                socketEventArg.Completed += fini;
                 // Add the data to be sent into the buffer
                 byte[] payload = Encoding.UTF8.GetBytes(data);
                 // Data is UTF-8 encoded with no length prefix or delimiter, so the peer must find
@@ -107,8 +114,9 @@ public class SocketClientTCP : MonoBehaviour
                 // Sets the state of the event to nonsignaled, causing threads to block
                 _clientDone.Reset();
 
-                // Make an asynchronous Send request over the socket
-                _socket.SendAsync(socketEventArg);
+                // Make an asynchronous Send request over the socket; one that completes at once
+                // raises no Completed event, so its handler is run here.
+                if (!_socket.SendAsync(socketEventArg)) fini(_socket, socketEventArg);
 
                 // Block the UI thread for a maximum of TIMEOUT_MILLISECONDS milliseconds.
                 // If no response comes back within this time then proceed
@@ -122,55 +130,76 @@ public class SocketClientTCP : MonoBehaviour
         catch (Exception ex)
         {
             DebugConsole.Log("50:" + ex.Message);
+            response = ex.Message;
         }
         // "Success" means the bytes were handed to the socket, not that the server received or
         // handled them.
         return response;
     }
 
+    // A receive still pending when its wait ends; the next ReceiveTCP waits for it again instead
+    // of starting another, and returns its reply, kept in _recu.
+    private volatile SocketAsyncEventArgs _reception;
+    private volatile string _recu;
+
     public String ReceiveTCP()
     {
-        // Returned when nothing arrives within one second; a late reply can still overwrite this
-        // variable after the method has returned.
+        // Returned when nothing arrives within one second.
         string response = "Operation Timeout";
         try
         {
             if (_socket != null)
             {
-                // Create and initialize a SocketAsyncEventArgs object to be used in the connection request
-                SocketAsyncEventArgs socketEventArg = new SocketAsyncEventArgs();
-                socketEventArg.RemoteEndPoint = _socket.RemoteEndPoint;
-                socketEventArg.SetBuffer(new byte[MAX_BUFFER_SIZE], 0, MAX_BUFFER_SIZE);
-
-                // Inline event handler for the Completed event.
-                socketEventArg.Completed += new EventHandler<SocketAsyncEventArgs>(delegate (object s, SocketAsyncEventArgs e)
+                if (_reception == null)
                 {
-                    if (e.SocketError == SocketError.Success)
+                    // Create and initialize a SocketAsyncEventArgs object to be used in the connection request
+                    SocketAsyncEventArgs socketEventArg = new SocketAsyncEventArgs();
+                    socketEventArg.RemoteEndPoint = _socket.RemoteEndPoint;
+                    socketEventArg.SetBuffer(new byte[MAX_BUFFER_SIZE], 0, MAX_BUFFER_SIZE);
+
+                    // Inline event handler for the Completed event.
+                    EventHandler<SocketAsyncEventArgs> fini = new EventHandler<SocketAsyncEventArgs>(delegate (object s, SocketAsyncEventArgs e)
                     {
-                        // Retrieve the data from the buffer
-                        response = Encoding.UTF8.GetString(e.Buffer, e.Offset, e.BytesTransferred);
-                        // Trimming NUL characters also removes any leading or trailing zero bytes
-                        // that were part of the payload.
-                        response = response.Trim('\0');
-                    }
-                    else
-                    {
-                        response = e.SocketError.ToString();
-                    }
+                        if (e.SocketError == SocketError.Success)
+                        {
+                            // Retrieve the data from the buffer
+                            _recu = Encoding.UTF8.GetString(e.Buffer, e.Offset, e.BytesTransferred);
+                            // Trimming NUL characters also removes any leading or trailing zero bytes
+                            // that were part of the payload.
+                            _recu = _recu.Trim('\0');
+                        }
+                        else
+                        {
+                            _recu = e.SocketError.ToString();
+                        }
+                        _reception = null;
 
-                    // Signals the end of connection
-                    _clientDone.Set();
-                });
+                        // Signals the end of connection
+                        _clientDone.Set();
+                    });
+                    socketEventArg.Completed += fini;
 
-                // Sets the state of the event to nonsignaled, causing threads to block
-                _clientDone.Reset();
+                    // Sets the state of the event to nonsignaled, causing threads to block
+                    _clientDone.Reset();
 
-                // Make an asynchronous Receive request over the socket
-                _socket.ReceiveAsync(socketEventArg);
+                    // Make an asynchronous Receive request over the socket; one that completes at once
+                    // raises no Completed event, so its handler is run here.
+                    _reception = socketEventArg;
+                    if (!_socket.ReceiveAsync(socketEventArg)) fini(_socket, socketEventArg);
+                }
+                else
+                {
+                    // The receive left pending by an earlier call is waited for again.
+                    _clientDone.Reset();
+                }
 
                 // Block the UI thread for a maximum of TIMEOUT_MILLISECONDS milliseconds.
                 // If no response comes back within this time then proceed
                 _clientDone.WaitOne(TIMEOUT_MILLISECONDS);
+                if (_reception == null)
+                {
+                    response = _recu;
+                }
             }
             else
             {
@@ -180,6 +209,7 @@ public class SocketClientTCP : MonoBehaviour
         catch (Exception ex)
         {
             DebugConsole.Log("51:" + ex.Message);
+            _reception = null;
         }
 
         return response;

@@ -60,24 +60,24 @@ class SocketClientUDP : MonoBehaviour
         this.returnCode = -9;
         try
         {
-            // Create new socket
+            // Create new socket; the one from an earlier send is closed first.
+            Close();
             _socket = new LostPolygon.System.Net.Sockets.Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             if (_socket != null)
             {
                 byte[] payload = Encoding.UTF8.GetBytes(data);
                 try
                 {
-                    // A SocketException from the send is only logged; returnCode still becomes 0
-                    // below.
                     _socket.SendTo(payload, this.ipEndPoint).ToString();
+                    // 0 means the datagram was passed to the socket; UDP gives no delivery guarantee.
+                    this.returnCode = 0;
                 }
                 catch (SocketException ex)
                 {
+                    this.returnCode = -2;
                     Debug.Log("Ex" + ex.Message);
                     DebugConsole.Log("6:" + ex.Message);
                 }
-                // 0 means the datagram was passed to the socket; UDP gives no delivery guarantee.
-                this.returnCode = 0;
             }
             else
             {

@@ -104,6 +104,8 @@ public sealed class Partie : IDisposable
 		Directory.SetCurrentDirectory(Outils.Dossier(prefs));
 		// What a new process would start with.
 		StoredData.fullVersion = string.Empty;
+		StoredData.uidServer = 0;
+		Loading.niveau = 0;
 		Moteur.sortie = sortie;
 		Lanceur.Demarrer();
 		Commandes("attendre 1");
@@ -121,7 +123,7 @@ public sealed class Partie : IDisposable
 
 	public void Dispose()
 	{
-		if (Moteur.sceneCourante.StartsWith("Niveau")) Commandes("touche Escape;attendre 0.5");
+		if (Moteur.sceneCourante.StartsWith("Niveau") || Moteur.sceneCourante == "VillageEnemy") Commandes("touche Escape;attendre 0.5");
 		Moteur.sortie = Console.Out;
 	}
 }

@@ -1,8 +1,11 @@
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Serveur;
+using UnityEngine;
 using Xunit;
 using static Outils;
 
@@ -74,6 +77,51 @@ public class TestsVillage
 	}
 
 	[Fact]
+	public void RaidContreUnBossEtDeuxPertesDansLaMemeImage()
+	{
+		StringWriter journal = new StringWriter();
+		using (ServeurJeu serveur = DemarrerServeur(out int port, journal))
+		{
+			GestionInternet.adresseServeur = "127.0.0.1";
+			GestionInternet.numeroPort = port;
+			using (Partie defenseur = new Partie())
+			{
+				defenseur.Commandes("attendre 1;clic Loading.loadVillage;attendre 2");
+				GestionJeu.ressourceOR = 2200;
+				defenseur.Commandes("clic GestionJeu.ajouterEntraintementKaz;attendre 1;clic GestionJeu.ajouterEntraintementWarrior;attendre 1");
+			}
+			using (Partie attaquant = new Partie())
+			{
+				attaquant.Commandes("attendre 1;clic Loading.loadVillage;attendre 2;clic GestionJeu.ajouterEntraintementWarrior;attendre 3;clic GestionJeu.attackVillage;attendre 3");
+				Assert.Equal(1, Nombre(attaquant.Ecran(), "BOrcKaz(Clone)"));
+				Assert.Equal(2, GestionInternet.villageAdverseNbUnite);
+				foreach (GameObject ennemi in GameObject.FindGameObjectsWithTag("Equipe2")) ennemi.GetComponent<ControlObjHandler>().attaquer1(100000);
+				for (int s = 0; s < 10 && Regex.Matches(journal.ToString(), "UDP \\+7 <- ").Count < 2; s++) attaquant.Commandes("attendre 1");
+				Assert.Equal(0, GestionInternet.villageAdverseNbUnite);
+				Assert.Equal(2, Regex.Matches(journal.ToString(), "UDP \\+7 <- ").Count);
+			}
+		}
+	}
+
+	[Fact]
+	public void ServeurMuetNeFigePasLeVillage()
+	{
+		using (ServeurJeu serveur = DemarrerServeur(out int port, new StringWriter()))
+		{
+			GestionInternet.adresseServeur = "127.0.0.1";
+			GestionInternet.numeroPort = port;
+			using (Partie p = new Partie())
+			{
+				p.Commandes("attendre 1;clic Loading.loadVillage;attendre 2");
+				serveur.Arreter();
+				Stopwatch chrono = Stopwatch.StartNew();
+				p.Commandes("clic GestionJeu.ajouterEntraintementPeon;attendre 0.5");
+				Assert.True(chrono.ElapsedMilliseconds < 3000);
+			}
+		}
+	}
+
+	[Fact]
 	public void SocketsUdpEtTcp()
 	{
 		using (ServeurJeu serveur = DemarrerServeur(out int port, new StringWriter()))
@@ -96,15 +144,25 @@ public class TestsVillage
 			using (TcpClient client = ecoute.AcceptTcpClient())
 			{
 				byte[] tampon = new byte[100];
-				int n = client.GetStream().Read(tampon, 0, 100);
-				client.GetStream().Write(tampon, 0, n);
+				for (int delai = 0; delai <= 1500; delai += 1500)
+				{
+					int n = client.GetStream().Read(tampon, 0, 100);
+					Thread.Sleep(delai);
+					client.GetStream().Write(tampon, 0, n);
+				}
 			}
 		}).Start();
 		GestionInternet.adresseServeur = "127.0.0.1";
 		SocketClientTCP tcp = new SocketClientTCP();
 		Assert.Equal("Success", tcp.Connect("ignore", 0));
 		Assert.Equal("Success", tcp.SendTCP("bonjour"));
+		// The reply is already there: the receive completes at once.
+		Thread.Sleep(300);
 		Assert.Equal("bonjour", tcp.ReceiveTCP());
+		// A reply later than the wait is kept for the next receive.
+		tcp.SendTCP("encore");
+		Assert.Equal("Operation Timeout", tcp.ReceiveTCP());
+		Assert.Equal("encore", tcp.ReceiveTCP());
 		tcp.Close();
 		ecoute.Stop();
 	}

@@ -69,8 +69,8 @@ namespace LostPolygon.System.Net.Sockets
 		}
 
 		/// <summary>
-		/// Starts connecting to e.RemoteEndPoint; e.Completed is raised when done, also when the
-		/// real call finished at once. Returns whether it was still pending.
+		/// Starts connecting to e.RemoteEndPoint. Returns whether it is still pending: only then is
+		/// e.Completed raised when it is done.
 		/// </summary>
 		public bool ConnectAsync(SocketAsyncEventArgs e)
 		{
@@ -92,22 +92,18 @@ namespace LostPolygon.System.Net.Sockets
 			real.Close();
 		}
 
-		// Runs a real async call; the real Completed is raised only for pending ones, so a call
-		// that finished at once gets its Completed raised here.
+		// Runs a real async call; as there, Completed is raised only for a pending one.
 		static bool Start(SocketAsyncEventArgs e, global::System.Func<Real.SocketAsyncEventArgs, bool> operation)
 		{
 			if (e == null) throw new global::System.ArgumentNullException("e");
-			bool pending;
 			try
 			{
-				pending = operation(e.RealArgs);
+				return operation(e.RealArgs);
 			}
 			catch (Real.SocketException ex)
 			{
 				throw new SocketException(ex);
 			}
-			if (!pending) e.RaiseCompleted();
-			return pending;
 		}
 	}
 
