@@ -126,6 +126,11 @@ public class AdsController : MonoBehaviour
     /// </summary>
     public static int ScreenSize()
     {
+        // A screen whose density is not known (0) counts as a phone.
+        if (Screen.dpi == 0)
+        {
+            return 0;
+        }
         float dpi = Screen.width / Screen.dpi;
         float dpi2 = Screen.height / Screen.dpi;
         double diagonal = Mathf.Sqrt(Mathf.Pow(dpi, 2) + Mathf.Pow(dpi2, 2));
@@ -358,7 +363,8 @@ public class AdsController : MonoBehaviour
                     }
                 }
             }
-            else
+            // The primary unit is looked after in any case, so an errored one is rotated and
+            // rebuilt while a fallback stands in for it.
             {
                 if(_adsInter==null)
                 {

@@ -20,6 +20,11 @@ public class AdsInter : MonoBehaviour
     /// </summary>
     bool IsTablet()
     {
+        // A screen whose density is not known (0) counts as a phone.
+        if (Screen.dpi == 0)
+        {
+            return false;
+        }
         float dpi = Screen.width / Screen.dpi;
         float dpi2 = Screen.height / Screen.dpi;
         double diagonal = Mathf.Sqrt(Mathf.Pow(dpi, 2) + Mathf.Pow(dpi2, 2));

@@ -33,6 +33,7 @@ public class GestionPub : MonoBehaviour
 		// state.
 		if (singleton != null && singleton != this) {
 			Destroy (this.gameObject);
+			return;
 		} else {
 			singleton = this;
 			DontDestroyOnLoad (this.gameObject);

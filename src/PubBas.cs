@@ -17,6 +17,11 @@ public class PubBas : MonoBehaviour
     public static bool androidAd = true;
     bool IsTablet()
     {
+        // A screen whose density is not known (0) counts as a phone.
+        if (Screen.dpi == 0)
+        {
+            return false;
+        }
         float screenWidth = Screen.width / Screen.dpi;
         float screenHeight = Screen.height / Screen.dpi;
         double size = Mathf.Sqrt(Mathf.Pow(screenWidth, 2) + Mathf.Pow(screenHeight, 2));

@@ -73,6 +73,8 @@ public class TestsMenu
 		Assert.Contains("BANNER_UNIT_13", sortie);
 		Assert.Single(sortie.Split('\n'), l => l.Contains("BANNER_UNIT_01"));
 		Assert.Contains("Inter eventCallback Error", sortie);
+		// The errored interstitial is replaced by the next unit's.
+		Assert.Contains("Create a new _adsInter OK", sortie);
 	}
 
 	[Fact]
