@@ -25,9 +25,9 @@ public class AdsInter : MonoBehaviour
         {
             return false;
         }
-        float dpi = Screen.width / Screen.dpi;
-        float dpi2 = Screen.height / Screen.dpi;
-        double diagonal = Mathf.Sqrt(Mathf.Pow(dpi, 2) + Mathf.Pow(dpi2, 2));
+        float screenWidth = Screen.width / Screen.dpi;
+        float screenHeight = Screen.height / Screen.dpi;
+        double diagonal = Mathf.Sqrt(Mathf.Pow(screenWidth, 2) + Mathf.Pow(screenHeight, 2));
 
         if(diagonal>6)
         {

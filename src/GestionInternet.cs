@@ -662,16 +662,16 @@ public class GestionInternet : MonoBehaviour
 			if (type == 4) {
 				int numeroBatiment=0;
 				int.TryParse(retour, out numeroBatiment);	
-				GameObject sawmilltmp = Instantiate (PrefabForge, new Vector3 (positionConstruction.x, -6, positionConstruction.z), PrefabForge.transform.rotation)as GameObject;
-				sawmilltmp.GetComponent<GestionBatiment>().numeroBatiment = numeroBatiment;
+				GameObject forgetmp = Instantiate (PrefabForge, new Vector3 (positionConstruction.x, -6, positionConstruction.z), PrefabForge.transform.rotation)as GameObject;
+				forgetmp.GetComponent<GestionBatiment>().numeroBatiment = numeroBatiment;
 				positionConstruction = Vector3.zero;
 				recupVillage0s = true;
 			}
 			if (type == 5) {
 				int numeroBatiment=0;
 				int.TryParse(retour, out numeroBatiment);	
-				GameObject sawmilltmp = Instantiate (PrefabChaudron, new Vector3 (positionConstruction.x, -6, positionConstruction.z), PrefabChaudron.transform.rotation)as GameObject;
-				sawmilltmp.GetComponent<GestionBatiment>().numeroBatiment = numeroBatiment;
+				GameObject chaudrontmp = Instantiate (PrefabChaudron, new Vector3 (positionConstruction.x, -6, positionConstruction.z), PrefabChaudron.transform.rotation)as GameObject;
+				chaudrontmp.GetComponent<GestionBatiment>().numeroBatiment = numeroBatiment;
 				positionConstruction = Vector3.zero;
 				recupVillage0s = true;
 			}
@@ -799,8 +799,8 @@ public class GestionInternet : MonoBehaviour
 								GestionJeu.sawMillTerminer = true;
 								GestionJeu.sawmill ++;
 								GameObject prefabBat = Resources.Load ("BatimentPrefab/SawHill", typeof(GameObject)) as GameObject;
-								GameObject towertmp = Instantiate (prefabBat, new Vector3 (x / 10000f, y / 10000f, z / 10000f), prefabBat.transform.rotation)as GameObject;
-								towertmp.GetComponent<ControlBatimentHandler> ().numeroBatiment = numeroBatiment;
+								GameObject sawmilltmp = Instantiate (prefabBat, new Vector3 (x / 10000f, y / 10000f, z / 10000f), prefabBat.transform.rotation)as GameObject;
+								sawmilltmp.GetComponent<ControlBatimentHandler> ().numeroBatiment = numeroBatiment;
 							} //SawMill
 							if (type_bat == 3) {
 								GestionJeu.nbTower ++;
@@ -849,8 +849,8 @@ public class GestionInternet : MonoBehaviour
 							if (type_bat == 2) {
 								GestionJeu.sawmill ++;
 								GameObject prefabBat = Resources.Load ("BatimentPrefab/SawHillTmp", typeof(GameObject)) as GameObject;
-								GameObject towertmp = Instantiate (prefabBat, new Vector3 (x / 10000f, y / 10000f, z / 10000f), prefabBat.transform.rotation)as GameObject;
-								towertmp.GetComponent<GestionBatiment> ().numeroBatiment = numeroBatiment;
+								GameObject sawmilltmp = Instantiate (prefabBat, new Vector3 (x / 10000f, y / 10000f, z / 10000f), prefabBat.transform.rotation)as GameObject;
+								sawmilltmp.GetComponent<GestionBatiment> ().numeroBatiment = numeroBatiment;
 							} //SawMill
 							if (type_bat == 3) {
 								GestionJeu.nbTower ++;
@@ -861,14 +861,14 @@ public class GestionInternet : MonoBehaviour
 							if (type_bat == 4) {
 								GestionJeu.forge ++;
 								GameObject prefabBat = Resources.Load ("BatimentPrefab/ForgeTmp", typeof(GameObject)) as GameObject;
-								GameObject towertmp = Instantiate (prefabBat, new Vector3 (x / 10000f, y / 10000f, z / 10000f), prefabBat.transform.rotation)as GameObject;
-								towertmp.GetComponent<GestionBatiment> ().numeroBatiment = numeroBatiment;
+								GameObject forgetmp = Instantiate (prefabBat, new Vector3 (x / 10000f, y / 10000f, z / 10000f), prefabBat.transform.rotation)as GameObject;
+								forgetmp.GetComponent<GestionBatiment> ().numeroBatiment = numeroBatiment;
 							} //Forge
 							if (type_bat == 5) {
 								GestionJeu.chaudron ++;
 								GameObject prefabBat = Resources.Load ("BatimentPrefab/ChaudronTmp", typeof(GameObject)) as GameObject;
-								GameObject towertmp = Instantiate (prefabBat, new Vector3 (x / 10000f, y / 10000f, z / 10000f), prefabBat.transform.rotation)as GameObject;
-								towertmp.GetComponent<GestionBatiment> ().numeroBatiment = numeroBatiment;
+								GameObject chaudrontmp = Instantiate (prefabBat, new Vector3 (x / 10000f, y / 10000f, z / 10000f), prefabBat.transform.rotation)as GameObject;
+								chaudrontmp.GetComponent<GestionBatiment> ().numeroBatiment = numeroBatiment;
 							} //Chaudron
 						}
 					}
@@ -1147,8 +1147,8 @@ public class GestionInternet : MonoBehaviour
 								GestionJeu.sawMillTerminer = true;
 								GestionJeu.sawmill ++;
 								GameObject prefabBat = Resources.Load ("BatimementEnemy/SawHillB", typeof(GameObject)) as GameObject;
-								GameObject towertmp = Instantiate (prefabBat, new Vector3 (x / 10000f, y / 10000f, z / 10000f), prefabBat.transform.rotation)as GameObject;
-								towertmp.GetComponent<ControlBatimentHandler> ().numeroBatiment = numeroBatiment;
+								GameObject sawmilltmp = Instantiate (prefabBat, new Vector3 (x / 10000f, y / 10000f, z / 10000f), prefabBat.transform.rotation)as GameObject;
+								sawmilltmp.GetComponent<ControlBatimentHandler> ().numeroBatiment = numeroBatiment;
 							} //SawMill
 							if (type_bat == 3) {
 								GestionJeu.nbTower ++;

@@ -1416,7 +1416,7 @@ public class GestionJeu : MonoBehaviour {
 	private void ThreadFunction()
 	{
 		System.Random rnd = new System.Random();
-		int toucheBatiment = 0;
+		int etapeThread = 0;
 		while (threadActif)
 		{
 			try
@@ -1452,9 +1452,9 @@ public class GestionJeu : MonoBehaviour {
 							{
 								if (Equipe2New[i].actif)
 								{
-									toucheBatiment = 2;
+									etapeThread = 2;
 									threadDistanceTmp = Vector3.Distance(Equipe2New[i].position, listDemande[0].position);
-									toucheBatiment = 3;
+									etapeThread = 3;
 									// A closer candidate is accepted only 80% of the time, so the
 									// chosen target is not always the nearest one. If every
 									// candidate is skipped or inactive, numeroObj stays -1 and
@@ -1475,9 +1475,9 @@ public class GestionJeu : MonoBehaviour {
 							{
 								if (Equipe1New[i].actif)
 								{
-									toucheBatiment = 4;
+									etapeThread = 4;
 									threadDistanceTmp = Vector3.Distance(Equipe1New[i].position, listDemande[0].position);
-									toucheBatiment = 5;
+									etapeThread = 5;
 									if (threadDistanceTmp < threadDistance && rnd.Next(100) < 80)
 									{
 										threadDistance = threadDistanceTmp;
@@ -1505,30 +1505,30 @@ public class GestionJeu : MonoBehaviour {
 							{
 								for (i = 0; i < listReponse.Count; i++)
 								{
-									toucheBatiment = 6;
+									etapeThread = 6;
 									if (listReponse[i].ID == listDemande[0].ID)
 									{
 										nbRep = i;
 										break;
 									}
-									toucheBatiment = 7;
+									etapeThread = 7;
 								}
 								if (nbRep > -1)
 								{
 									listReponse[nbRep].numeroAdversaire = numeroObj;
 									listReponse[nbRep].position = threadVector;
-									toucheBatiment = 8;
+									etapeThread = 8;
 									listReponse[nbRep].ID = listDemande[0].ID;
-									toucheBatiment = 9;
+									etapeThread = 9;
 								}
 								else
 								{
 									Reponse tmpRep = new Reponse();
 									tmpRep.numeroAdversaire = numeroObj;
 									tmpRep.position = threadVector;
-									toucheBatiment = 10;
+									etapeThread = 10;
 									tmpRep.ID = listDemande[0].ID;
-									toucheBatiment = 11;
+									etapeThread = 11;
 									listReponse.Add(tmpRep);
 								}
 							}
@@ -1539,9 +1539,9 @@ public class GestionJeu : MonoBehaviour {
 					{
 						if (listDemande.Count > 0)
 						{
-							toucheBatiment = 12;
+							etapeThread = 12;
 							listDemande.RemoveAt(0);
-							toucheBatiment = 13;
+							etapeThread = 13;
 						}
 					}
 
@@ -1559,9 +1559,9 @@ public class GestionJeu : MonoBehaviour {
 			}
 			catch (Exception exc)
 			{
-				// Only the latest failure is kept. toucheBatiment records the last step reached,
+				// Only the latest failure is kept. etapeThread records the last step reached,
 				// so the log shows where in the pass the exception was thrown.
-				message = nbThreadTraite + "#" + toucheBatiment + "#" + exc.Message + "#" + exc.StackTrace;
+				message = nbThreadTraite + "#" + etapeThread + "#" + exc.Message + "#" + exc.StackTrace;
 			}
 		}
 	}

@@ -3,8 +3,8 @@ using UnityEngine;
 public class TriggerArbre : MonoBehaviour
 {
   float dt = 0;
-  int vieAbre = 5;
-  int oldVieAbre = 5;
+  int vieArbre = 5;
+  int oldVieArbre = 5;
   
   void OnTriggerEnter(Collider other)
   {
@@ -14,7 +14,7 @@ public class TriggerArbre : MonoBehaviour
           enabled = true;
           if (other.collider.GetComponent<ControlObjHandler>().recupRessourceTime == -1) {
             other.collider.GetComponent<ControlObjHandler>().AbattreArbre();
-            vieAbre--;
+            vieArbre--;
           }
         }
       }
@@ -23,13 +23,13 @@ public class TriggerArbre : MonoBehaviour
 
   void Update ()
   {
-    if (oldVieAbre != vieAbre) {
+    if (oldVieArbre != vieArbre) {
       dt += Time.deltaTime;
       if (dt > 1.0f) {
         dt = 0;
-        oldVieAbre = vieAbre;
+        oldVieArbre = vieArbre;
         transform.position -= new Vector3(0,1,0);
-        if ((vieAbre == 0) || (transform.position.y < -4.0f)) {
+        if ((vieArbre == 0) || (transform.position.y < -4.0f)) {
           GestionJeu.listArbres.Remove(transform);
           DestroyObject(gameObject);      
         }  
