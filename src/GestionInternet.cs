@@ -761,8 +761,8 @@ public class GestionInternet : MonoBehaviour
 				string[] b = batiments [i].Split (new char[]{';'});
 				if (i == 0) {
 					int r_OR, r_BOIS;
-					int.TryParse ((b [0]), out r_OR);
-					int.TryParse ((b [1]), out r_BOIS);
+					int.TryParse (b [0], out r_OR);
+					int.TryParse (b [1], out r_BOIS);
 					GestionJeu.ressourceOR = r_OR;
 					GestionJeu.ressourceBOIS = r_BOIS;
 				}
@@ -1303,7 +1303,6 @@ public class GestionInternet : MonoBehaviour
 		if (batiments.Length > 4) {
 			GestionJeu.isTroupeOK = true;	
 			for (int i=0; i<batiments.Length; i++) {
-				string[] b = batiments [i].Split (new char[]{';'});												
 				if (i == 3 && batiments [i].Length > 0) {
 					
 					string[] bat = batiments [i].Split (new char[]{'!'});

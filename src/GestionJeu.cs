@@ -1549,7 +1549,7 @@ public class GestionJeu : MonoBehaviour {
 					// When there is nothing queued it pauses 50 ms so it does not spin.
 					if (threadTiming > 0)
 					{
-						System.Threading.Thread.Sleep((int)(threadTiming));
+						System.Threading.Thread.Sleep(threadTiming);
 					}
 				}
 				else
@@ -1586,63 +1586,63 @@ public class GestionJeu : MonoBehaviour {
 				switch (listEntraintement[0].typePerso) {
 					case 0: // Peon
 						if(!isVillage) {
-					    	GameObject perso = Instantiate (peon, QG.position + new Vector3(UnityEngine.Random.Range (0, 10), 0, -18), myTransform.rotation) as GameObject;
+					    	Instantiate (peon, QG.position + new Vector3(UnityEngine.Random.Range (0, 10), 0, -18), myTransform.rotation);
 				    	}
 				    	nbPeon--;
 				    break;
 				    
 				    case 1: // Warrior
 						if(!isVillage) {
-							GameObject perso = Instantiate (warrior, QG.position + new Vector3(UnityEngine.Random.Range (0, 10), 0, -18), myTransform.rotation) as GameObject;
+							Instantiate (warrior, QG.position + new Vector3(UnityEngine.Random.Range (0, 10), 0, -18), myTransform.rotation);
 				    	}
 				    	nbWarrior--;
 				    break;
 				    
 				    case 2: // Archer
 						if(!isVillage) {
-					    	GameObject perso = Instantiate (archer, QG.position + new Vector3(UnityEngine.Random.Range (0, 10), 0, -18), myTransform.rotation) as GameObject;
+					    	Instantiate (archer, QG.position + new Vector3(UnityEngine.Random.Range (0, 10), 0, -18), myTransform.rotation);
 				    	}
 				    	nbArcher--;
 				    break;
 				    
 				    case 3: // Brut
 						if(!isVillage) {
-							GameObject perso = Instantiate (brut, QG.position + new Vector3(UnityEngine.Random.Range (0, 10), 0, -18), myTransform.rotation) as GameObject;
+							Instantiate (brut, QG.position + new Vector3(UnityEngine.Random.Range (0, 10), 0, -18), myTransform.rotation);
 				    	}
 				    	nbBrut--;
 				    break;
 				    
 				    case 4: //Gort
 						if(!isVillage) {
-					    	GameObject perso = Instantiate (gort, QG.position + new Vector3(UnityEngine.Random.Range (0, 10), 0, -18), myTransform.rotation) as GameObject;
+					    	Instantiate (gort, QG.position + new Vector3(UnityEngine.Random.Range (0, 10), 0, -18), myTransform.rotation);
 				    	}
 				    	nbGort--;
 				    break;
 				    
 				    case 5: //Tank
 						if(!isVillage) {
-							GameObject perso = Instantiate (tank, QG.position + new Vector3(UnityEngine.Random.Range (0, 10), 0, -18), myTransform.rotation) as GameObject;
+							Instantiate (tank, QG.position + new Vector3(UnityEngine.Random.Range (0, 10), 0, -18), myTransform.rotation);
 				    	}
 				    	nbTank--;
 				    break;
 				    
 				    case 6: //Spy
 						if(!isVillage) {
-							GameObject perso = Instantiate (spy, QG.position + new Vector3(UnityEngine.Random.Range (0, 10), 0, -18), myTransform.rotation) as GameObject;
+							Instantiate (spy, QG.position + new Vector3(UnityEngine.Random.Range (0, 10), 0, -18), myTransform.rotation);
 				    	}
 				    	nbSpy--;
 				    break;
 				    
 				    case 7: //Mage
 						if(!isVillage) {
-							GameObject perso = Instantiate (mage, QG.position + new Vector3(UnityEngine.Random.Range (0, 10), 0, -18), myTransform.rotation) as GameObject;
+							Instantiate (mage, QG.position + new Vector3(UnityEngine.Random.Range (0, 10), 0, -18), myTransform.rotation);
 				    	}
 				    	nbMage--;
 				    break;
 				    
 				    case 8: //Kaz
 						if(!isVillage) {
-							GameObject perso = Instantiate (kaz, QG.position + new Vector3(UnityEngine.Random.Range (0, 10), 0, -18), myTransform.rotation) as GameObject;
+							Instantiate (kaz, QG.position + new Vector3(UnityEngine.Random.Range (0, 10), 0, -18), myTransform.rotation);
 				    	}
 				    	nbKaz--;
 				    break;

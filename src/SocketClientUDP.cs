@@ -45,7 +45,6 @@ class SocketClientUDP : MonoBehaviour
     {
         try
         {
-            string result = socketAsyncEventArgs.SocketError.ToString();
             this.returnCode = 1;
             // Signals the end of connection
             _clientDone.Set();
@@ -68,7 +67,7 @@ class SocketClientUDP : MonoBehaviour
                 byte[] payload = Encoding.UTF8.GetBytes(data);
                 try
                 {
-                    _socket.SendTo(payload, this.ipEndPoint).ToString();
+                    _socket.SendTo(payload, this.ipEndPoint);
                     // 0 means the datagram was passed to the socket; UDP gives no delivery guarantee.
                     this.returnCode = 0;
                 }
@@ -132,11 +131,11 @@ class SocketClientUDP : MonoBehaviour
                 // goes to the catch, which leaves "OperationTimeout".
                 _socket.ReceiveTimeout = this.timeout;
                 IPEndPoint sender = new IPEndPoint(IPAddress.Any, 0);
-                EndPoint Remote = (EndPoint)(sender);
+                EndPoint Remote = sender;
                 // One datagram of up to 4096 bytes is read; a larger one is cut or raises an
                 // error, depending on the socket library.
-                byte[] Buffer = new byte[4096];
-                int Received = _socket.ReceiveFrom((Buffer),ref Remote);
+                byte[] Buffer = new byte[MAX_BUFFER_SIZE];
+                int Received = _socket.ReceiveFrom(Buffer, ref Remote);
                 response = Encoding.UTF8.GetString(Buffer, 0, Received);
                 response = response.Trim('\0');
             }

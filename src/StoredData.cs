@@ -48,13 +48,13 @@ public class StoredData : MonoBehaviour
 
   public static int getData(string dataName)
   {
-    int result = (int) 0;
+    int result = 0;
     try
     {
       result = PlayerPrefs.GetInt(dataName);
     } catch (Exception)
     {
-      return (int) 0;
+      return 0;
     }
     return result;
   }
@@ -229,7 +229,6 @@ public class StoredData : MonoBehaviour
         ba.Set(i, false);
       }
     }
-    string fin  = compress.Decode(ba);
     int result;
 
     Int32.TryParse(compress.Decode(ba), out result);

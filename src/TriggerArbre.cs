@@ -9,7 +9,7 @@ public class TriggerArbre : MonoBehaviour
   void OnTriggerEnter(Collider other)
   {
     if (other.tag == "Equipe1") {
-      if ((int)other.collider.GetComponent<ControlObjHandler>().typePerso == 0) {
+      if (other.collider.GetComponent<ControlObjHandler>().typePerso == TypePerso.Peon) {
         if (other.collider.GetComponent<ControlObjHandler>().ObjRessource == transform) {
           enabled = true;
           if (other.collider.GetComponent<ControlObjHandler>().recupRessourceTime == -1) {

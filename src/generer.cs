@@ -21,7 +21,7 @@ public class generer : MonoBehaviour
       if (nbAi < nbAIMax) {
         nbAi++;
 
-        GameObject explosionClone = Instantiate(cubePrefab, new Vector3(Random.Range(550,600), 4, Random.Range(550,600)), transform.rotation) as GameObject;
+        Instantiate(cubePrefab, new Vector3(Random.Range(550,600), 4, Random.Range(550,600)), transform.rotation);
       }
       guiText.text = "NbAI:" + nbAi;
     }
