@@ -396,7 +396,6 @@ public class GestionInternet : MonoBehaviour
 	/// </summary>
 	public static bool DetruireBatiment (int numeroBat, int type)
 	{
-		string retour = string.Empty;
 		bool OK = false;
 		type = -type;
 		SocketClientUDP socket = new SocketClientUDP ();
@@ -407,12 +406,9 @@ public class GestionInternet : MonoBehaviour
 		
 		if (socket.response.Equals ("ConnectionReset") || socket.response.Equals ("OperationTimeout")) {
 			UnityEngine.Debug.Log ("Server error");
-			retour = "-1";
 		} else if (socket.response.Length == 0) {
 			UnityEngine.Debug.Log ("Empty");
-			retour = string.Empty;
 		} else {
-			retour = socket.response;
 			OK = true;
 			// Local building counters change only after a non-empty reply. Huts and towers are
 			// counted, while the sawmill, forge and cauldron are single flags that are reset to 0.
